@@ -39,7 +39,7 @@ namespace ImageGetter
 		private string _downloadBasePathThumbs = @"http://upload.wikimedia.org/wikipedia/{3}/thumb/{0}/{1}/{2}px-{1}";
 		private const int threads = 16;
 		private const string _imagesDir = "images";
-		private const string _commonsDir = @"images\commons";
+		private static readonly string _commonsDir = Path.Combine(_imagesDir, "commons");
 
 		private StreamReader _list;
 		private StreamWriter _missingFiles;
@@ -94,7 +94,7 @@ namespace ImageGetter
 			{
 				if ((dinfo.Name != ".") && (dinfo.Name != ".."))
 				{
-					CountAndAddImagesForDirectory(dir + @"\" + dinfo.Name);
+					CountAndAddImagesForDirectory(Path.Combine(dir, dinfo.Name));
 				}
 			}
 		}
@@ -136,7 +136,7 @@ namespace ImageGetter
 				textBoxLanguageCode.Focus();
 				return;
 			}
-			_localDir = @"images\" + _languageCode;
+			_localDir = Path.Combine(_imagesDir, _languageCode);
 			buttonOK.Enabled = false;
 			Directory.CreateDirectory(_imagesDir);
 			LogCR("Counting images and removing duplicates");
@@ -188,6 +188,7 @@ namespace ImageGetter
 			_missing = 0;
 			_skipped = 0;
 			_downloaded = 0;
+			_processedFilenames.Clear();
 			_cancel = false;
 			LogCR("Reading in images already marked as missing");
 			StreamReader missing = null;
@@ -344,7 +345,7 @@ namespace ImageGetter
 			string localPath = null;
 			try
 			{
-				string localDir = (commons ? _commonsDir : _localDir) + @"\" + filename[0];
+				string localDir = Path.Combine(commons ? _commonsDir : _localDir, filename[0].ToString());
 				WebRequest request = WebRequest.Create(url);
 				webResponse = request.GetResponse();
 				// fetch filename from reply
@@ -354,7 +355,7 @@ namespace ImageGetter
 				{
 					Directory.CreateDirectory(localDir);
 				}
-				localPath = localDir + @"\" + filename;
+				localPath = Path.Combine(localDir, filename);
 				file = File.Create(localPath);
 			    var buffer = new byte[32767];
 			    int amount = 0;
