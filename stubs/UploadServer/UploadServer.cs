@@ -37,8 +37,7 @@ namespace UploadServer
 				NetworkStream stream = client.GetStream();
 				StreamReader reader = new StreamReader(stream, Encoding.ASCII);
 				string[] requestLine = reader.ReadLine().Split(' ');
-				string header;
-				while (!string.IsNullOrEmpty(header = reader.ReadLine()))
+				while (!string.IsNullOrEmpty(reader.ReadLine()))
 				{
 				}
 				string path = requestLine[1];
