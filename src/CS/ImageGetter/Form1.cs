@@ -50,7 +50,7 @@ namespace ImageGetter
 		private int _count;
 		private int _missing;
 		private int _skipped;
-		private Hashtable _processedFilenames = new Hashtable();
+		private Hashtable _processedFilenames = Hashtable.Synchronized(new Hashtable());
 		private int _entries;
 		private int _downloaded;
 
@@ -515,19 +515,19 @@ namespace ImageGetter
 							_missingAccess.WaitOne();
 							_missingFiles.WriteLine("L:" + title);
 							_missingAccess.ReleaseMutex();
-							_skipped++;
+							Interlocked.Increment(ref _skipped);
 							break;
 						case 0:
 							_missingAccess.WaitOne();
 							_missingFiles.WriteLine("N:" + title);
 							_missingAccess.ReleaseMutex();
-							_missing++;
+							Interlocked.Increment(ref _missing);
 							break;
 						case 1:
-							_downloaded++;
+							Interlocked.Increment(ref _downloaded);
 							break;
 					}
-					_count++;
+					Interlocked.Increment(ref _count);
 				}
 			}
 		}
