@@ -12,7 +12,6 @@ using System.Web;
 
 namespace ImageGetter
 {
-	using StreamReader = System.IO.StreamReader;
 	public class FormMain : Form
 	{
 		private System.ComponentModel.IContainer components;
