@@ -316,17 +316,17 @@ namespace ImageGetter
 			md5Hasher.ComputeHash(utf8Bytes);
 			byte[] hash = md5Hasher.Hash;
 			string hashByte = hash[0].ToString("x2");
-			string interfixLength = hashByte[0] + @"/" + hashByte;
+			string hashPath = hashByte[0] + @"/" + hashByte;
 			string url;
 			if (width <= 0)
 			{
 				// full size
-				url = string.Format(_downloadBasePathFull, interfixLength, escapedUrl);
+				url = string.Format(_downloadBasePathFull, hashPath, escapedUrl);
 			}
 			else
 			{
 				// thumbnail				
-				url = string.Format(_downloadBasePathThumbs, interfixLength, escapedUrl, width, location);
+				url = string.Format(_downloadBasePathThumbs, hashPath, escapedUrl, width, location);
 			}
 			if (url.ToLower().EndsWith(".svg"))
 			{
