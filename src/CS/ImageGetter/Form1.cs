@@ -543,7 +543,7 @@ namespace ImageGetter
 					break;
 				}
 			}
-			textBoxState.Text = string.Format(@"{0} entries, {1} downloaded, to large/missing: {2}/{3}:{4}%", _entries, _downloaded, _skipped, _missing, ((float) _count/(float) _entries*100.0f).ToString("F2"));
+			textBoxState.Text = string.Format(@"{0} entries, {1} downloaded, to large/missing: {2}/{3}:{4}%", _entries, _downloaded, _skipped, _missing, ((float) _count/_entries*100.0f).ToString("F2"));
 			if (done)
 			{
 				_list.Close();
